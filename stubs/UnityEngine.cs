@@ -67,8 +67,9 @@ namespace UnityEngine {
 			foreach (Object o in mapa.Values)
 				for (Type t = o.GetType(); t != typeof(Object); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						Object v = f.GetValue(o) as Object;
-						Object[] lista = (f.GetValue(o) as Object[])?.Clone() as Object[];
+						object valor = f.GetValue(o);
+						Object v = valor as Object;
+						Object[] lista = (valor as Object[])?.Clone() as Object[];
 						if (v != null && mapa.ContainsKey(v)) f.SetValue(o, mapa[v]);
 						if (lista == null) continue;
 						for (int i = 0; i < lista.Length; i++) if (lista[i] != null && mapa.ContainsKey(lista[i])) lista[i] = mapa[lista[i]];
@@ -214,9 +215,9 @@ namespace UnityEngine {
 	public static class GUI {
 		public static GUISkin skin;
 
-		public static void Label(Rect r, string texto) { Dibujar("Label", r, "\"" + texto + "\"", null); }
+		public static void Label(Rect r, string texto) { Label(r, texto, null); }
 		public static void Label(Rect r, string texto, GUIStyle estilo) { Dibujar("Label", r, "\"" + texto + "\"", estilo); }
-		public static bool Button(Rect r, string texto) { return Dibujar("Button", r, "\"" + texto + "\"", null); }
+		public static bool Button(Rect r, string texto) { return Button(r, texto, null); }
 		public static bool Button(Rect r, string texto, GUIStyle estilo) { return Dibujar("Button", r, "\"" + texto + "\"", estilo); }
 		public static bool Button(Rect r, Texture2D icono) { return Dibujar("Button", r, icono.name, null); }
 
