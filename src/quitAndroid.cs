@@ -12,7 +12,8 @@ public class quitAndroid : MonoBehaviour {
 		// Escape is the Android back key, and GetKey stays true while it is held.
 		if (Input.GetKey(KeyCode.Escape)) {
 			Debug.Log("espacio");
-			GameObject.Find("ARCamera").SetActive(false);
+			GameObject camara = GameObject.Find("ARCamera");
+			if (camara != null) camara.SetActive(false);
 			Application.Quit();
 		}
 	}

@@ -194,6 +194,8 @@ public class TrabajosTest {
 		Escena.Paso("key Escape");
 		Assert.Null(GameObject.Find("ARCamera"));
 		Assert.True(Motor.cerrada);
+		Escena.Paso("key Escape");
+		Assert.Contains("sale", Motor.salida);
 	}
 
 	[Fact]
