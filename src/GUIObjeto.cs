@@ -9,7 +9,7 @@ public class GUIObjeto{
 	private Texture2D[] iconos;
 	private bool skip;
 	public GUIObjeto(){
-		customskin = (GUISkin) Resources.Load("Botones/corazon") as GUISkin;
+		customskin = (GUISkin) Resources.Load("Botones/corazon");
 		iconos=new Texture2D[10];
 		iconos[0]=(Texture2D) Resources.Load("Botones/Botones/01");
 		iconos[1]=(Texture2D) Resources.Load("Botones/BotonDesactivado/01");

@@ -6,7 +6,7 @@ public class PantallaCarga : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		customskin = (GUISkin) Resources.Load("Botones/corazon") as GUISkin;
+		customskin = (GUISkin) Resources.Load("Botones/corazon");
 	}
 	
 	// Update is called once per frame
