@@ -33,7 +33,6 @@ public class GUIObjeto{
 		// bottom bar.
 		if (!exterior && total==0){
 			if (!skip){
-				int d = Mathf.Min(Screen.height + 0, Screen.width);
 				if (conge){
 					if (GUI.skin.GetStyle ("panel1") == null) Debug.Log ("panel1 perdido!!");else Debug.Log ("panel1 found!!");
 	        		GUI.Label(new Rect(Screen.width/2 - 175, Screen.height/2-235, 350,470), string.Empty, GUI.skin.GetStyle("panel1"));

@@ -261,10 +261,6 @@ namespace UnityEngine {
 		static float Grados(float a) { return (a % 360 + 360) % 360; }
 	}
 
-	public static class Mathf {
-		public static int Min(int a, int b) { return Math.Min(a, b); }
-	}
-
 	public static class Screen {
 		public static int width = 1280, height = 720;
 	}
